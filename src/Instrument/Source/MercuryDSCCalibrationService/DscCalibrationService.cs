@@ -1036,7 +1036,7 @@ namespace CalroVex.MercuryDSCCalibrationService
                 {
                     if (DirectCpTest.ReferencePan.PanMass.DoubleValue == 0)
                     {
-                        missingMaterialItems.Add(Resources.CellConstantVerification + " " + Resources.SReferencePanMass);
+                        missingMaterialItems.Add(Resources.DirectHeatCapacity + " " + Resources.SReferencePanMass);
                     }
                     else
                     {

@@ -1,0 +1,8 @@
+namespace CalroVex.InstrumentMercuryTypes.Actions.Commands
+{
+    public enum InstrumentCommandResult
+    {
+        NoError,
+        WriteFailed
+    }
+}

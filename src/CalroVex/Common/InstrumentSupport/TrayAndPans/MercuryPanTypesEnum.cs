@@ -1,0 +1,7 @@
+namespace CalroVex.InstrumentSupport.TrayAndPans
+{
+    public enum MercuryPanTypesEnum
+    {
+        Aluminum
+    }
+}

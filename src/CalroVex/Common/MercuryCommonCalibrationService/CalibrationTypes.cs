@@ -1,0 +1,7 @@
+namespace CalroVex.MercuryCommonCalibrationService
+{
+    public enum CalibrationTypes
+    {
+        Sample
+    }
+}

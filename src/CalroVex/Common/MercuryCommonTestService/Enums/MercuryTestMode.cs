@@ -1,0 +1,8 @@
+namespace CalroVex.MercuryCommonTestService.Enums
+{
+    public enum MercuryTestMode
+    {
+        Default,
+        Experiment
+    }
+}

@@ -1,0 +1,7 @@
+namespace CalroVex.MercuryCommonTestService.Enums
+{
+    public enum MercuryTestStatus
+    {
+        MercuryReadyForNextStep
+    }
+}

@@ -1,0 +1,8 @@
+namespace CalroVex.MercuryCommonTestService.Model
+{
+    public enum SegmentType
+    {
+        Ramp,
+        IsoThermal
+    }
+}
