@@ -90,6 +90,7 @@ namespace CalroVex.Tests
 
         /// <summary>
         /// Runs the action, answering each dialog it opens; gives each dialog's caption and text
+        /// (Mono's message box form keeps its text in msgbox_text)
         /// </summary>
         protected static List<string> AnswerDialogs(DialogResult answer, Action action)
         {
