@@ -29,7 +29,7 @@ namespace CalroVex.MercuryDSCCalibrationService
 {
     internal class DscCalibrationService : CalibrationService, IDscCalibrationService
     {
-        #region Static Data Mmebers
+        #region Static Data Members
 
         #region Constants
 
