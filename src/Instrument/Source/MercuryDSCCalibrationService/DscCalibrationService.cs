@@ -737,16 +737,16 @@ namespace CalroVex.MercuryDSCCalibrationService
             var missingMaterialItems = new List<String>();
             if (T1Checked && T1CalibrationTest != null && T1CalibrationTest.Count > 0)
             {
-                var tempCalSeg1 =
+                var firstRampSeg =
                     (RampSegment)T1CalibrationTest[0].Procedure.Segments.FirstOrDefault(
                         x => x.Type == SegmentType.Ramp);
                 var finalIsoSeg =
                     (IsoThermalSegment)
                     T1CalibrationTest[0].Procedure.Segments.Last(x => x.Type == SegmentType.IsoThermal);
 
-                if (tempCalSeg1.EndTemperature >= 550)
+                if (firstRampSeg.EndTemperature >= 550)
                 {
-                    if (tempCalSeg1.DoubleValue < 20.0 || finalIsoSeg.DoubleValue > 1)
+                    if (firstRampSeg.DoubleValue < 20.0 || finalIsoSeg.DoubleValue > 1)
                     {
                         var result = TAMessageBox.Show(MainApp.App.MainForm,
                                                        Resources.HighTemperatureWarning,
@@ -766,16 +766,16 @@ namespace CalroVex.MercuryDSCCalibrationService
             }
             if (TzeroTests != null && TzeroChecked)
             {
-                var tempCalSeg1 =
+                var firstRampSeg =
                     (RampSegment)TzeroTests[1].Procedure.Segments.FirstOrDefault(
                         x => x.Type == SegmentType.Ramp);
                 var finalIsoSeg =
                     (IsoThermalSegment)
                     TzeroTests[1].Procedure.Segments.Last(x => x.Type == SegmentType.IsoThermal);
 
-                if (tempCalSeg1.EndTemperature >= 550)
+                if (firstRampSeg.EndTemperature >= 550)
                 {
-                    if (tempCalSeg1.DoubleValue < 20.0 || finalIsoSeg.DoubleValue > 1)
+                    if (firstRampSeg.DoubleValue < 20.0 || finalIsoSeg.DoubleValue > 1)
                     {
                         var result = TAMessageBox.Show(MainApp.App.MainForm,
                                                        Resources.HighTemperatureWarning,
