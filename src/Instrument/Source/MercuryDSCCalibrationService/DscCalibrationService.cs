@@ -193,8 +193,7 @@ namespace CalroVex.MercuryDSCCalibrationService
 
                     var signalsList = new List<KeyValuePair<int, string>>(TzeroTests[2].Procedure.Signals);
 
-                    var tempProcedure = ((ITest)TzeroTests[0].Clone()).Procedure;
-                    TzeroTests[2].Procedure = tempProcedure;
+                    TzeroTests[2].Procedure = ((ITest)TzeroTests[0].Clone()).Procedure;
                     TzeroTests[2].Procedure.Signals = signalsList.ToArray();
                 }
                 else if (TzeroTests.Count == 3 && !TzeroVerifyChecked)
@@ -954,9 +953,9 @@ namespace CalroVex.MercuryDSCCalibrationService
                         }
                         if (((DscProcedure)CellConstantCalTests.FirstOrDefault().Procedure).UseSampleC)
                         {
-                            missingMaterialItems.AddRange((CellConstantCalTests.Where(test => ((DscTest)test).SampleCPan.SampleMass.DoubleValue == 0.0).Select(test => Resources.CellConstant +
-                                                   "(" + (CellConstantCalTests.IndexOf(test) + 1) + ") " + Resources.SampleC + " " + Resources.Mass)));
-                            missingMaterialItems.AddRange((CellConstantCalTests.Where(test => ((DscTest)test).SampleCPan.PanMass.DoubleValue == 0).Select(test => Resources.CellConstant + "(" + (CellConstantCalTests.IndexOf(test) + 1) + ") " + Resources.SampleC + " " + Resources.PanMass)));
+                            missingMaterialItems.AddRange(CellConstantCalTests.Where(test => ((DscTest)test).SampleCPan.SampleMass.DoubleValue == 0.0).Select(test => Resources.CellConstant +
+                                                   "(" + (CellConstantCalTests.IndexOf(test) + 1) + ") " + Resources.SampleC + " " + Resources.Mass));
+                            missingMaterialItems.AddRange(CellConstantCalTests.Where(test => ((DscTest)test).SampleCPan.PanMass.DoubleValue == 0).Select(test => Resources.CellConstant + "(" + (CellConstantCalTests.IndexOf(test) + 1) + ") " + Resources.SampleC + " " + Resources.PanMass));
                         }
                     }
                 }
@@ -1115,7 +1114,7 @@ namespace CalroVex.MercuryDSCCalibrationService
                                                              Resources.SampleAMass);
                                 }
                                 if ((((DSCMultiSampleCortexNode) Instrument.Cortex).UseSampleA)
-                                    && ((IDscMultiSampleSupport) RevCpTest).SamplePan.PanMass.DoubleValue == 0)
+                                    && RevCpTest.SamplePan.PanMass.DoubleValue == 0)
                                 {
                                     missingMaterialItems.Add(Resources.ReversingHeatCapacity + " " +
                                                              Resources.SampleA + " " + Resources.PanMass);
@@ -1166,7 +1165,7 @@ namespace CalroVex.MercuryDSCCalibrationService
             }
             if (missingMaterialItems.Count > 0)
             {
-                if ((Instrument as CalroVex.InstrumentMercuryDSC.DSCInstrument).IsMultiSample)
+                if ((Instrument as DSCInstrument).IsMultiSample)
                 {
                     if (TAMessageBox.Show(MainApp.App.MainForm,
                         Resources.NoWeightWarning,
